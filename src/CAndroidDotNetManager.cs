@@ -245,12 +245,12 @@ namespace AndroidDotNET
             {
                 Fname = System.IO.Directory.GetFiles(OpenFolderLoad, "*.*", System.IO.SearchOption.AllDirectories);      //This function retreives all the paths of the project
                 trim = new char[1];
-                trim[0] = '\\';
+                trim[0] = System.IO.Path.DirectorySeparatorChar;
                 AName = OpenFolderLoad.Split(trim);
 
                 MySolution = m_DTE2.Solution;               //handling all the solutions
-                // Same naming rule as CreateProjectInSolutionExplorer: the last
-                // backslash-separated segment of the folder becomes the solution name.
+                // Same naming rule as CreateProjectInSolutionExplorer: the folder's last segment,
+                // split at the directory separator, becomes the solution name.
                 MySolution.Create(OpenFolderLoad, AName[AName.Length - 1]);                 //creating the Solution and then adding the files to it
                 for (i = 0; i < Fname.Length; ++i)
                 {
@@ -303,12 +303,12 @@ namespace AndroidDotNET
             // handler, and the exception reaches the caller's try block.
             Fname = System.IO.Directory.GetFiles(OpenFolderLoad, "*.*", SearchOption.AllDirectories);
             trim = new char[1];
-            trim[0] = '\\';
+            trim[0] = System.IO.Path.DirectorySeparatorChar;
             AName = OpenFolderLoad.Split(trim);
 
             MySolution = m_DTE2.Solution;  
             // The last segment of the folder path names the new solution, e.g. "C:\Work\MyApp"
-            // gives "MyApp". A path ending in a backslash yields an empty last segment and so an
+            // gives "MyApp". A path ending in a separator yields an empty last segment and so an
             // empty name.
             MySolution.Create(OpenFolderLoad, AName[AName.Length - 1]);
             for (i = 0; i < Fname.Length; ++i)
