@@ -50,9 +50,9 @@ namespace VisualStudio
             return new ReturnMessage(Result, Call.Args, Call.ArgCount, Call.LogicalCallContext, Call);
         }
 
-        // Every cast succeeds, as the IDE's COM objects answer for each interface they are asked for
         public String TypeName { get; set; }
 
+        // Every cast succeeds, as the IDE's COM objects answer for each interface they are asked for
         public bool CanCastTo(Type FromType, object O)
         {
             return true;

@@ -28,13 +28,14 @@ namespace VisualStudio
                 new IdeStandIn(typeof(EnvDTE.AddIn), "AddIn", Ide.Calls).GetTransparentProxy(), ref Custom);
             foreach (String Name in CommandNames)
             {
+                String CmdName = ClassName + "." + Name;
                 vsCommandStatus Status = vsCommandStatus.vsCommandStatusUnsupported;
                 object Text = null, In = null, Out = null;
                 bool Handled = false;
-                ((IDTCommandTarget)AddIn).QueryStatus(ClassName + "." + Name, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref Status, ref Text);
+                ((IDTCommandTarget)AddIn).QueryStatus(CmdName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref Status, ref Text);
                 if ((Status & vsCommandStatus.vsCommandStatusEnabled) != 0)
-                    ((IDTCommandTarget)AddIn).Exec(ClassName + "." + Name, vsCommandExecOption.vsCommandExecOptionDoDefault, ref In, ref Out, ref Handled);
-                Console.WriteLine(ClassName + "." + Name + (Handled ? ": handled" : ": not handled"));
+                    ((IDTCommandTarget)AddIn).Exec(CmdName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref In, ref Out, ref Handled);
+                Console.WriteLine(CmdName + (Handled ? ": handled" : ": not handled"));
             }
         }
     }
