@@ -60,7 +60,7 @@ namespace AndroidDotNET
             OpenFileDialog OpenProjectFile = null;
             OpenProjectFile = new OpenFileDialog();
 
-            OpenProjectFile.DefaultExt = "*.sln";
+            OpenProjectFile.DefaultExt = "sln";
             OpenProjectFile.Filter = "Sln files (*.sln)|*.sln";
             if (OpenProjectFile.ShowDialog() == DialogResult.OK)      //A form will come up to choose the appropriate location
             {
@@ -119,6 +119,7 @@ namespace AndroidDotNET
                 // The build is started and not awaited; 0 is returned whatever the exit code of
                 // Ant.
                 StartApp.Start();
+                StartApp.Dispose();
             }
             catch (Exception ex)
             {
@@ -144,6 +145,7 @@ namespace AndroidDotNET
             StartApp = new Process();
             StartApp.StartInfo = StartInfo;
             StartApp.Start();
+            StartApp.Dispose();
             
             return 0;
         }
@@ -202,9 +204,10 @@ namespace AndroidDotNET
                 SettingsStream.Close();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // On any failure the stream is closed and false is returned; no message is shown.
+                // On any failure the error is shown, the stream is closed and false is returned.
+                MessageBox.Show(ex.Message);
                 if (SettingsStream != null)
                     SettingsStream.Close();
             }
@@ -273,7 +276,7 @@ namespace AndroidDotNET
                         m_DTE2.ItemOperations.AddExistingItem(Fname[i]);           //Adding the file to the project
                     }
                 }
-                MySolution.SaveAs(AName[AName.Length - 1]);             //Saving the Solution as the name of the project
+                MySolution.SaveAs(Path.Combine(OpenFolderLoad, AName[AName.Length - 1] + ".sln"));             //Saving the Solution as the name of the project
                 m_DTE2.Documents.CloseAll(EnvDTE.vsSaveChanges.vsSaveChangesYes);       //Closing all the existing File pointers
                 return true;
             }
@@ -335,9 +338,9 @@ namespace AndroidDotNET
                     m_DTE2.ItemOperations.AddExistingItem(Fname[i]);
                 }
             }
-            // Reached only when the folder holds no .sln; the solution is saved under the folder's
-            // last segment.
-            MySolution.SaveAs(AName[AName.Length - 1]);
+            // Reached only when the folder holds no .sln; the solution is saved in the folder, named
+            // after its last segment.
+            MySolution.SaveAs(Path.Combine(OpenFolderLoad, AName[AName.Length - 1] + ".sln"));
             // Open documents are closed with their changes saved, including the files just added.
             m_DTE2.Documents.CloseAll(EnvDTE.vsSaveChanges.vsSaveChangesYes);
             return true;

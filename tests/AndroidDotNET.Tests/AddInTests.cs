@@ -169,14 +169,17 @@ namespace AndroidDotNET.Tests
             Assert.True(Manager.CreateProjectInSolutionExplorer(Project));
             Assert.Equal("Solution.Create(" + Project + ", MyApp)", m_Ide.Calls.First());
             Assert.Equal(Sources.Select(f => "ItemOperations.AddExistingItem(" + f + ")").OrderBy(c => c), m_Ide.Calls.Skip(1).Take(2).OrderBy(c => c));
-            Assert.Equal(new[] { "Solution.SaveAs(MyApp)", "Documents.CloseAll(vsSaveChangesYes)" }, m_Ide.Calls.Skip(3));
+            Assert.Equal(new[] { "Solution.SaveAs(" + Path.Combine(Project, "MyApp.sln") + ")", "Documents.CloseAll(vsSaveChangesYes)" }, m_Ide.Calls.Skip(3));
             Assert.False(File.Exists(Options));
+            m_Ide.Calls.Clear();
+            Assert.True(Manager.CreateAndDisplayProjectInSolutionExplorer(Project));
+            Assert.Contains("Solution.SaveAs(" + Path.Combine(Project, "MyApp.sln") + ")", m_Ide.Calls);
 
             String Solution = CreateFile("MyApp/MyApp.sln");
             m_Ide.Calls.Clear();
             Assert.True(Manager.CreateProjectInSolutionExplorer(Project));
             Assert.Equal("Solution.Open(" + Solution + ")", m_Ide.Calls.Last());
-            Assert.DoesNotContain("Solution.SaveAs(MyApp)", m_Ide.Calls);
+            Assert.DoesNotContain(m_Ide.Calls, c => c.StartsWith("Solution.SaveAs"));
 
             Assert.Throws<DirectoryNotFoundException>(() => Manager.CreateProjectInSolutionExplorer(Path.Combine(m_Folder, "Missing")));
         }
