@@ -218,15 +218,15 @@ namespace AndroidDotNET
         /***********************************************************
          * It loads the solution if it already exits to the Solution Explorer
         ************************************************************/
-        public bool LoadAndDisplayInSolutionExplorer(String OpenFolderLoad)
+        public bool LoadAndDisplayInSolutionExplorer(String SolutionFileName)
         {
-            FileInfo SolutionExplorer = new FileInfo(OpenFolderLoad);               //Displays the whole file
+            FileInfo SolutionFile = new FileInfo(SolutionFileName);               //Displays the whole file
             // Compile and debug run with the directory holding the opened .sln as their working
             // directory.
-            m_CurrentProjectPath = SolutionExplorer.DirectoryName;     //Directory of the file
+            m_CurrentProjectPath = SolutionFile.DirectoryName;     //Directory of the file
             // A solution path chosen in the dialog is opened through the IDE automation object;
             // this instance must have been built with the DTE2 constructor.
-            m_DTE2.Solution.Open(OpenFolderLoad);                     //the project will be opened
+            m_DTE2.Solution.Open(SolutionFileName);                     //the project will be opened
             return true;
         }
 
