@@ -239,22 +239,19 @@ namespace AndroidDotNET
             int i;
             String[] Fname = null;
             String Filename = null;
-            String[] AName = null;
-            char[] trim = null; ;
+            String[] PathSegments = null;
             EnvDTE.Solution MySolution = null;
             String Ext = null;
 
             try
             {
                 Fname = System.IO.Directory.GetFiles(OpenFolderLoad, "*.*", System.IO.SearchOption.AllDirectories);      //This function retreives all the paths of the project
-                trim = new char[1];
-                trim[0] = System.IO.Path.DirectorySeparatorChar;
-                AName = OpenFolderLoad.Split(trim);
+                PathSegments = OpenFolderLoad.Split(System.IO.Path.DirectorySeparatorChar);
 
                 MySolution = m_DTE2.Solution;               //handling all the solutions
                 // Same naming rule as CreateProjectInSolutionExplorer: the folder's last segment,
                 // split at the directory separator, becomes the solution name.
-                MySolution.Create(OpenFolderLoad, AName[AName.Length - 1]);                 //creating the Solution and then adding the files to it
+                MySolution.Create(OpenFolderLoad, PathSegments[PathSegments.Length - 1]);                 //creating the Solution and then adding the files to it
                 for (i = 0; i < Fname.Length; ++i)
                 {
                     Filename = Fname[i];
@@ -276,7 +273,7 @@ namespace AndroidDotNET
                         m_DTE2.ItemOperations.AddExistingItem(Fname[i]);           //Adding the file to the project
                     }
                 }
-                MySolution.SaveAs(Path.Combine(OpenFolderLoad, AName[AName.Length - 1] + ".sln"));             //Saving the Solution as the name of the project
+                MySolution.SaveAs(Path.Combine(OpenFolderLoad, PathSegments[PathSegments.Length - 1] + ".sln"));             //Saving the Solution as the name of the project
                 m_DTE2.Documents.CloseAll(EnvDTE.vsSaveChanges.vsSaveChangesYes);       //Closing all the existing File pointers
                 return true;
             }
@@ -296,8 +293,7 @@ namespace AndroidDotNET
             int i;
             String[] Fname = null;
             String Filename = null;
-            String[] AName = null;
-            char[] trim = null; ;
+            String[] PathSegments = null;
             EnvDTE.Solution MySolution = null;
             String Ext = null;
 
@@ -305,15 +301,13 @@ namespace AndroidDotNET
             // files are added too. A missing or unreadable folder throws here; this method has no
             // handler, and the exception reaches the caller's try block.
             Fname = System.IO.Directory.GetFiles(OpenFolderLoad, "*.*", SearchOption.AllDirectories);
-            trim = new char[1];
-            trim[0] = System.IO.Path.DirectorySeparatorChar;
-            AName = OpenFolderLoad.Split(trim);
+            PathSegments = OpenFolderLoad.Split(System.IO.Path.DirectorySeparatorChar);
 
             MySolution = m_DTE2.Solution;  
             // The last segment of the folder path names the new solution, e.g. "C:\Work\MyApp"
             // gives "MyApp". A path ending in a separator yields an empty last segment and so an
             // empty name.
-            MySolution.Create(OpenFolderLoad, AName[AName.Length - 1]);
+            MySolution.Create(OpenFolderLoad, PathSegments[PathSegments.Length - 1]);
             for (i = 0; i < Fname.Length; ++i)
             {
                 Filename = Fname[i];
@@ -340,7 +334,7 @@ namespace AndroidDotNET
             }
             // Reached only when the folder holds no .sln; the solution is saved in the folder, named
             // after its last segment.
-            MySolution.SaveAs(Path.Combine(OpenFolderLoad, AName[AName.Length - 1] + ".sln"));
+            MySolution.SaveAs(Path.Combine(OpenFolderLoad, PathSegments[PathSegments.Length - 1] + ".sln"));
             // Open documents are closed with their changes saved, including the files just added.
             m_DTE2.Documents.CloseAll(EnvDTE.vsSaveChanges.vsSaveChangesYes);
             return true;
